@@ -1,0 +1,28 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class DirectionMover : MonoBehaviour
+{
+    public Direction direction;
+
+    private Vector3 vec;
+
+    public virtual void Start()
+    {
+        // LEFT maps to +x and RIGHT to -x; any other value leaves vec at zero.
+        Direction dir = direction;
+        if (dir == Direction.LEFT)
+            vec = new Vector3(1f, 0f, 0f);
+        else if (dir == Direction.RIGHT)
+            vec = new Vector3(-1f, 0f, 0f);
+        else if (dir == Direction.UP)
+            vec = new Vector3(0f, 0f, 1f);
+        else if (dir == Direction.DOWN)
+            vec = new Vector3(0f, 0f, -1f);
+    }
+
+    public virtual void Update()
+    {
+    }
+}
