@@ -5,6 +5,10 @@ public enum Factions {
 	PLAYER = 0, ENEMY = 1, NEUTRAL = 2
 };
 
+/// <summary>
+/// Game phases driven by GameManager.Update and OnGUI. MENU is the start state; END_GAME is only
+/// left by reloading.
+/// </summary>
 [System.Serializable]
 public enum IState{
 	/// <summary>

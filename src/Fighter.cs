@@ -97,11 +97,11 @@ public class Fighter : MonoBehaviour
             int i = 0;
             for (int count = temp.Length; i < count; i++)
             {
-                // dist never shrinks, so the last qualifying collider in the overlap list wins
-                // rather than the nearest one.
+                // dist shrinks to each qualifying collider's distance, so the nearest one wins.
                 if ((bool)temp[i].gameObject.GetComponent(typeof(Spaceship)) && ((Spaceship)temp[i].gameObject.GetComponent(typeof(Spaceship))).faction != fc && !(Distance(temp[i].gameObject) > dist))
                 {
                     nextTarget = temp[i].gameObject;
+                    dist = Distance(temp[i].gameObject);
                     hasDetectedEnimies = true;
                     Debug.Log(RuntimeServices.op_Addition(((UnityEngine.Object)temp[i]).name, Distance(temp[i].gameObject)));
                 }

@@ -4,24 +4,12 @@ using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityScript.Lang;
 
-/// <summary>
-/// Game phases driven by GameManager.Update and OnGUI. MENU is the start state; END_GAME is only
-/// left by reloading.
-/// </summary>
-public enum IState
-{
-    POS_INI,
-    POS_TOW,
-    CombatInit,
-    END_GAME,
-    MENU
-}
-
 [Serializable]
 public class GameManager : MonoBehaviour
 {
     public string GAME_VERSION;
     public int starting_money;
+    public float time_step;
     public GameObject[] tower_list;
     public int tower_list_size;
     public GameObject[] enemy_list;
@@ -358,6 +346,8 @@ public class GameManager : MonoBehaviour
     public virtual void Enemy_INI()
     {
         CheckEndGameConditions();
+        if (estado == IState.END_GAME)
+            return;
 
         // Spawning goes on until every queued prefab has been instantiated; after that next_wave
         // holds the live instances.
@@ -537,8 +527,7 @@ public class GameManager : MonoBehaviour
         if (GUILayout.Button("EASY"))
         {
             difficulty = Difficulty.EASY;
-            // On EASY, money is added before CallNextRound, so the logged "Current money" includes
-            // the bonus; NORMAL adds it after, so the log shows the money before the bonus.
+            // Money is added before CallNextRound, so the logged "Current money" includes the bonus.
             AddMoney(600, Factions.PLAYER);
             estado = IState.POS_INI;
             logger.Log("DIFFICULTY: EASY");
@@ -549,9 +538,9 @@ public class GameManager : MonoBehaviour
         {
             difficulty = Difficulty.NORMAL;
             estado = IState.POS_INI;
+            AddMoney(500, Factions.PLAYER);
             logger.Log("DIFFICULTY: NORMAL");
             CallNextRound();
-            AddMoney(500, Factions.PLAYER);
         }
 
         if (GUILayout.Button("HARD"))

@@ -69,6 +69,7 @@ public class Gatherer : MonoBehaviour
 
     public virtual void Gather()
     {
+        ConfigString();
         str_bool = true;
         gameManager.AddMoney(quantity, spaceship.faction);
     }

@@ -2,14 +2,6 @@ using System;
 using UnityEngine;
 using UnityScript.Lang;
 
-public enum MenuState
-{
-    MAIN,
-    CAMPAIGN,
-    SELECT,
-    QUIT
-}
-
 [Serializable]
 public class Menu : MonoBehaviour
 {

@@ -64,13 +64,34 @@ public class Spaceship : MonoBehaviour
 		ConfigureMiniMapMarker();
 		ConfigurePlayerColor(); 
 		
-		// The state starts as NULL only once, so a later Start does not refill health and shield.
-		if(state == SSstate.NULL) //only activate the spaceship at the first spawn, not the reactivations
-		{
-			state = SSstate.ACTIVE;
-			SetHealth(maxHealth);
-			SetShield(maxShield);
-		}
+		// The state starts as NULL only once, so a later Start does not refill health and shield;
+		// a structure under construction is activated by Update when its building time is over.
+		if(state == SSstate.NULL && buildingTimeLeft <= 0) //only activate the spaceship at the first spawn, not the reactivations
+			Activate();
+	}
+	
+	void Activate()
+	{
+		state = SSstate.ACTIVE;
+		SetHealth(maxHealth);
+		SetShield(maxShield);
+	}
+	
+	/// <summary>
+	/// Keeps a newly placed structure under construction, not ACTIVE, for its spawn_time.
+	/// </summary>
+	public void StartBuilding()
+	{
+		buildingTimeLeft = spawn_time;
+	}
+	
+	/// <summary>
+	/// Faces the point at the ship's own height; the forward thrust of FixedUpdate carries it there.
+	/// </summary>
+	public void MoveTo(Vector3 point)
+	{
+		point.y = transform.position.y;
+		transform.LookAt(point);
 	}
 	
 	void ClampValues()
@@ -133,12 +154,12 @@ public class Spaceship : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Easy lowers current health by a fifth and raises the reward by a fifth, e.g. 100 health to
-	/// 80 and 50 value to 60; the int casts drop fractions.
+	/// Easy lowers max health by a fifth and raises the reward by a fifth, e.g. 100 health to 80
+	/// and 50 value to 60; the int casts drop fractions. Start then fills health to the new max.
 	/// </summary>
 	public void AdjustToEasy()
 	{
-		health = (int)(health * 0.8f);
+		maxHealth = (int)(maxHealth * 0.8f);
 		kill_value = (int)(kill_value * 1.2f);
 	}
 	
@@ -150,6 +171,12 @@ public class Spaceship : MonoBehaviour
 	
 	void Update () 
 	{	
+		if(buildingTimeLeft > 0)
+		{
+			buildingTimeLeft -= Time.deltaTime;
+			if(buildingTimeLeft <= 0)
+				Activate();
+		}
 		CheckHealth();
 		if(maxShield > 0)
 			ApplyShieldRegeneration();

@@ -98,6 +98,7 @@ public class Tower : MonoBehaviour
 	
 	public void AdjustCost()
 	{
+		cost += cost_adjust;
 	}
 	
 	public void ResetCost()
