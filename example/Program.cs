@@ -28,6 +28,7 @@ public static class Program
         Input.keys.Clear();
         Input.axes.Clear();
         Engine.LoadLevel(0);
+        Engine.Frame();
     }
 
     static float Number(string text) => float.Parse(text, CultureInfo.InvariantCulture);
