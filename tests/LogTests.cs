@@ -1,0 +1,21 @@
+using System.IO;
+using Xunit;
+
+public class LogTests : Play
+{
+    [Fact]
+    public void LoggerWritesTheGamesLinesToItsFileAndReadsAFileBack()
+    {
+        StartGame("NORMAL");
+        var logger = Manager.GetComponent<Logger>();
+        logger.LogNewLevel(7);
+        var lines = File.ReadAllLines(LogPath);
+        Assert.Equal("TOWER_DEFENSE V1.0", lines[0]);
+        Assert.Contains("DIFFICULTY: NORMAL", lines);
+        Assert.Contains("Current money: 600", lines);
+        Assert.Equal("WAVE 7 START", lines[^1]);
+        Assert.DoesNotContain("WAVE 7 START", output.ToString());
+        logger.ReadFile(LogPath);
+        Assert.Contains("line=DIFFICULTY: NORMAL", output.ToString());
+    }
+}
