@@ -5,13 +5,6 @@ using Xunit;
 
 public class RoundTests : Play
 {
-    static Spaceship FirstEnemy()
-    {
-        Until(() => Named("mosca(Clone)").Any(), 200);
-        Run("frames 1");
-        return Named("mosca(Clone)").First().GetComponent<Spaceship>();
-    }
-
     [Fact]
     public void NormalAddsItsMoneyBeforeTheRoundIsLoggedAndShowsRoundOne()
     {
@@ -23,28 +16,20 @@ public class RoundTests : Play
         Assert.Contains("Current money: 600", output.ToString());
     }
 
-    [Fact]
-    public void HardRaisesEnemyHealthAndLowersTheirValue()
+    [Theory]
+    [InlineData("EASY", 700, 16, 12)]
+    [InlineData("HARD", 500, 24, 8)]
+    public void EasyAndHardAddTheirMoneyAndAdjustEachSpawnedEnemy(string difficulty, int money, int health, int killValue)
     {
-        StartGame("HARD");
-        Assert.Equal(500, Money);
+        StartGame(difficulty);
+        Assert.Equal(money, Money);
         Run("click BEGIN NEXT WAVE");
-        var enemy = FirstEnemy();
-        Assert.Equal(24, enemy.maxHealth);
-        Assert.Equal(24, enemy.health);
-        Assert.Equal(8, enemy.kill_value);
-    }
-
-    [Fact]
-    public void EasyLowersEnemyHealthAndRaisesTheirValue()
-    {
-        StartGame("EASY");
-        Assert.Equal(700, Money);
-        Run("click BEGIN NEXT WAVE");
-        var enemy = FirstEnemy();
-        Assert.Equal(16, enemy.maxHealth);
-        Assert.Equal(16, enemy.health);
-        Assert.Equal(12, enemy.kill_value);
+        Until(() => Named("mosca(Clone)").Any(), 100);
+        Run("frames 1");
+        var enemy = Named("mosca(Clone)").Single().GetComponent<Spaceship>();
+        Assert.Equal(health, enemy.maxHealth);
+        Assert.Equal(health, enemy.health);
+        Assert.Equal(killValue, enemy.kill_value);
     }
 
     [Fact]
