@@ -8,7 +8,6 @@ namespace UnityEngine
     {
         public string text;
         public string tooltip;
-        public Texture image;
 
         public GUIContent(string text, string tooltip)
         {
@@ -16,9 +15,11 @@ namespace UnityEngine
             this.tooltip = tooltip;
         }
 
+        /// <summary>
+        /// The image is not drawn, so it is not kept.
+        /// </summary>
         public GUIContent(Texture image, string tooltip)
         {
-            this.image = image;
             this.tooltip = tooltip;
         }
     }
