@@ -103,7 +103,7 @@ public static class Program
         foreach (var c in GUI.controls)
             Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0} [{1:0} {2:0} {3:0}x{4:0}] {5}{6}", c.kind, c.rect.x, c.rect.y, c.rect.width, c.rect.height, c.text, c.tooltip == null ? "" : " (" + c.tooltip + ")"));
         var camera = Camera.main;
-        foreach (var g in Engine.objects.Where(g => !g.transform.root.gameObject.prefab))
+        foreach (var g in Engine.live)
         {
             var p = camera.WorldToScreenPoint(g.transform.position);
             Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0} [{1}] at {2}, GUI {3:0} {4:0}", g.name, g.tag, g.transform.position, p.x, Screen.height - p.y));

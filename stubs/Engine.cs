@@ -23,7 +23,10 @@ namespace UnityEngine
         static GameObject hovered;
         static Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
-        internal static IEnumerable<GameObject> live => objects.Where(g => g.live);
+        /// <summary>
+        /// The objects of the running scene: not destroyed, not prefabs.
+        /// </summary>
+        public static IEnumerable<GameObject> live => objects.Where(g => g.live);
 
         static List<MonoBehaviour> Scripts() => live.SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
 
@@ -53,10 +56,10 @@ namespace UnityEngine
         /// </summary>
         public static void Frame()
         {
-            foreach (var script in Scripts())
+            var scripts = Scripts();
+            foreach (var script in scripts)
                 if (started.Add(script))
                     Call(script, "Start");
-            var scripts = Scripts().Where(started.Contains).ToList();
             Each(scripts, "FixedUpdate");
             Physics.Step();
             Hover();
