@@ -61,7 +61,6 @@ public static class Scenes
         var game = manager.AddComponent<GameManager>();
         game.starting_money = 100;
         game.time_step = 1;
-        game.WAVE_LEVEL = 0;
         game.texture_GAME_OVER = Blank("GAME OVER");
         var shot = Projectile("Tiro", false);
         var slowShot = Projectile("TiroLento", true);
@@ -151,6 +150,7 @@ public static class Scenes
     static void PlayerShip(GameObject shot)
     {
         var station = Body(Prefab("Station"), 10, 10, 10, rigidbody: true);
+        station.GetComponent<Rigidbody>().isKinematic = true;
         var structure = station.AddComponent<Spaceship>();
         structure.maxHealth = structure.health = 50;
         structure.spawn_time = 1;

@@ -50,7 +50,7 @@ public class BoxManager : MonoBehaviour
         // so the press is dropped.
         if (Physics.Raycast(mousePos, out hit, 1000f))
         {
-            Debug.DrawRay(mousePos.origin, hit.point, Color.yellow);
+            Debug.DrawRay(mousePos.origin, hit.point - mousePos.origin, Color.yellow);
             clickStart = hit.point;
             clickStart.y = 0;
             currentBox = (GameObject)UnityEngine.Object.Instantiate(selection_box, clickStart, Quaternion.identity);
@@ -67,7 +67,7 @@ public class BoxManager : MonoBehaviour
             RaycastHit hit = default(RaycastHit);
             if (Physics.Raycast(mousePos, out hit, 1000f))
             {
-                Debug.DrawRay(mousePos.origin, hit.point, Color.yellow);
+                Debug.DrawRay(mousePos.origin, hit.point - mousePos.origin, Color.yellow);
                 clickFinish = hit.point;
                 clickFinish.y = 0;
                 // Scale comes from the start-to-finish difference on the ground plane, so x and z

@@ -78,7 +78,7 @@ public class GameManager : MonoBehaviour
     public GameManager()
     {
         GAME_VERSION = "TOWER_DEFENSE V1.0";
-        WAVE_LEVEL = 1;
+        WAVE_LEVEL = 0;
         STARTING_LIFE = 100;
         difficulty = Difficulty.NORMAL;
         estado = IState.MENU;
@@ -588,9 +588,8 @@ public class GameManager : MonoBehaviour
         if (tower_selected != null && hit.collider)
         {
             Building building;
-            // Exact float equality: only hits on the top face of a collider count, and rounding
-            // can make a top-face hit fail.
-            if (hit.collider.bounds.extents.y + hit.transform.position.y == hit.point.y)
+            // Only hits on the top face of a collider count, within a small tolerance for rounding.
+            if (Math.Abs(hit.collider.bounds.extents.y + hit.transform.position.y - hit.point.y) < 0.01f)
             {
                 if (hit.collider.tag == "Building")
                 {
@@ -655,7 +654,7 @@ public class GameManager : MonoBehaviour
         // Rays are cast up to 1000 units; a miss returns a default hit whose collider is null.
         if (Physics.Raycast(ray, out hit, 1000))
         {
-            Debug.DrawRay(ray.origin, hit.point, Color.blue);
+            Debug.DrawRay(ray.origin, hit.point - ray.origin, Color.blue);
             return hit;
         }
         else

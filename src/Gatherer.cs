@@ -79,7 +79,7 @@ public class Gatherer : MonoBehaviour
         if (str_bool)
         {
             @string = quantity.ToString();
-            float bottom = camera.GetScreenHeight();
+            float bottom = Screen.height;
             Camera cam = GameObject.Find("_cam_Main Camera").camera;
             Vector3 posi = cam.WorldToScreenPoint(transform.position);
             // GUI space has y growing downward while screen points grow upward, hence bottom minus

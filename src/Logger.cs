@@ -19,19 +19,24 @@ public class Logger : MonoBehaviour
         DateTime TD_Date = DateTime.Now;
 		
         string year = TD_Date.Year.ToString();
-        string month = TD_Date.Month.ToString();
-        string day = TD_Date.Day.ToString();
-        string hour = TD_Date.Hour.ToString();
-        string minute = TD_Date.Minute.ToString();
-        string second = TD_Date.Second.ToString();
+        string month = TD_Date.Month.ToString("00");
+        string day = TD_Date.Day.ToString("00");
+        string hour = TD_Date.Hour.ToString("00");
+        string minute = TD_Date.Minute.ToString("00");
+        string second = TD_Date.Second.ToString("00");
 		
 		Debug.Log(TD_Date);
         int random = UnityEngine.Random.Range(1, 1000);
 		
-        // The file name is built from unpadded date parts, so different times can give the same
-        // name, e.g. 1:11:5 and 11:1:5 both give "1115" and overwrite each other.
-        string path = (("" + "/LogTD " + game_version + " " + year + month + day + " - " + hour + minute + second + ".txt"));
+        // The file name is built from two-digit date parts, so different times give different
+        // names, e.g. 1:11:5 gives "011105" and 11:1:5 gives "110105".
+        string path = ((Application.persistentDataPath + "/LogTD " + game_version + " " + year + month + day + " - " + hour + minute + second + ".txt"));
 		log_file = new StreamWriter(path);
+    }
+
+    public virtual void OnDestroy()
+    {
+		log_file.Close();
     }
 		
     public virtual void Update()

@@ -155,7 +155,7 @@ public class PlayerControl : MonoBehaviour
  				RaycastHit hit = new RaycastHit();
  				if (Physics.Raycast (ray, out hit, 1000))
  				{
- 					Debug.DrawRay (ray.origin, hit.point, Color.yellow);
+ 					Debug.DrawRay (ray.origin, hit.point - ray.origin, Color.yellow);
  					Vector3 pos = Vector3.zero;
  					pos = hit.point;
  					// Flattened to the ground plane so the ship is never ordered up or down.
@@ -189,16 +189,17 @@ public class PlayerControl : MonoBehaviour
 		{				
 			// GUI rectangles measure y from the top while WorldToScreenPoint measures from the
 			// bottom, hence height - p.y below.
-			float height = camera.GetScreenHeight();				
+			float height = Screen.height;				
 			Vector3 p = cam.WorldToScreenPoint(transform.position);			
 			switch(interfaceState)
 			{
 				case 1:				
-				GUI.Button(new Rect(p.x - button_size/2,  height - p.y - button_size/2,
-								button_size, button_size),new GUIContent(GUIbuttons[0], "Open build options"));
+				// The first of the two buttons at the same place takes the click, so either one
+				// switches the menu; the tooltip label is drawn every frame in this state.
+				if(GUI.Button(new Rect(p.x - button_size/2,  height - p.y - button_size/2,
+								button_size, button_size),new GUIContent(GUIbuttons[0], "Open build options")))
+						interfaceState = 2;
 					
-					// Only the return value of this second call switches the menu; the tooltip
-					// label is drawn every frame in this state.
 					if(GUI.Button(new Rect(p.x - button_size/2,  height - p.y - button_size/2,
 								button_size, button_size), new GUIContent(GUIbuttons[0], "Open build options")))
 						interfaceState = 2;

@@ -96,11 +96,11 @@ public class Spaceship : MonoBehaviour
 	
 	void ClampValues()
 	{
-		Mathf.Clamp(maxHealth, 1, 1024);
-		Mathf.Clamp(maxShield, 0, 1024);
-		Mathf.Clamp(speed, 10, 100);
-		Mathf.Clamp(damage, 1, 1000);
-		Mathf.Clamp(spawn_time, 0.005f, 3);
+		maxHealth = Mathf.Clamp(maxHealth, 1, 1024);
+		maxShield = Mathf.Clamp(maxShield, 0, 1024);
+		speed = Mathf.Clamp(speed, 10, 100);
+		damage = Mathf.Clamp(damage, 1, 1000);
+		spawn_time = Mathf.Clamp(spawn_time, 0.005f, 3);
 		rigidbody.drag = 10;
 		
 		// Scales the inspector speed for AddRelativeForce, which is multiplied by fixedDeltaTime;

@@ -90,10 +90,10 @@ public class Tower : MonoBehaviour
 	
 	void ClampValues()
 	{
-		Mathf.Clamp(cost, 0, 9999);
-		Mathf.Clamp(damage, 1, 999);
-		Mathf.Clamp(cooldown, 0.1f, 99);
-		Mathf.Clamp(aquireTarget_range, 50, 9999);
+		cost = Mathf.Clamp(cost, 0, 9999);
+		damage = Mathf.Clamp(damage, 1, 999);
+		cooldown = Mathf.Clamp(cooldown, 0.1f, 99);
+		aquireTarget_range = Mathf.Clamp(aquireTarget_range, 50, 9999);
 	}
 	
 	public void AdjustCost()

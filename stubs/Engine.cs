@@ -67,6 +67,7 @@ namespace UnityEngine
             Each(scripts, "LateUpdate");
             GUI.controls = new List<GUIControl>();
             GUI.tooltip = "";
+            GUI.clickTaken = false;
             Each(scripts, "OnGUI");
             Time.time += Time.deltaTime;
             foreach (var due in destroys.Where(d => d.time <= Time.time).ToList())
@@ -222,14 +223,15 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Moves the rigidbodies, then tells both objects of each pair of colliders, one of them
-        /// with a rigidbody, whose bounds start or stop overlapping: OnTriggerEnter/Exit if either
-        /// is a trigger, else OnCollisionEnter/Exit. There is no collision response.
+        /// Moves the rigidbodies that are not kinematic, then tells both objects of each pair of
+        /// colliders, one of them with a rigidbody, whose bounds start or stop overlapping:
+        /// OnTriggerEnter/Exit if either is a trigger, else OnCollisionEnter/Exit. There is no
+        /// collision response.
         /// </summary>
         internal static void Step()
         {
             float dt = Time.fixedDeltaTime;
-            foreach (var body in Engine.live.SelectMany(g => g.components.OfType<Rigidbody>()).ToList())
+            foreach (var body in Engine.live.SelectMany(g => g.components.OfType<Rigidbody>()).Where(b => !b.isKinematic).ToList())
             {
                 var push = body.GetComponent<ConstantForce>();
                 if (push)
@@ -325,6 +327,11 @@ namespace UnityEngine
 
     public static class Application
     {
+        /// <summary>
+        /// The user's own data folder, where the game may write.
+        /// </summary>
+        public static string persistentDataPath => Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create);
+
         /// <summary>
         /// The level is loaded at the end of the frame.
         /// </summary>

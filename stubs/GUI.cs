@@ -53,7 +53,13 @@ namespace UnityEngine
         public static List<GUIControl> controls = new List<GUIControl>();
 
         /// <summary>
-        /// Records the control; true when the left button went down inside it in this frame.
+        /// Whether a Button has taken this frame's click; cleared at the start of each OnGUI pass.
+        /// </summary>
+        internal static bool clickTaken;
+
+        /// <summary>
+        /// Records the control; true when the left button went down inside it in this frame and no
+        /// Button drawn before took that click, as in the engine.
         /// </summary>
         static bool Draw(string kind, Rect rect, string text, string tip = null)
         {
@@ -61,7 +67,9 @@ namespace UnityEngine
             bool over = rect.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y));
             if (over && tip != null)
                 tooltip = tip;
-            return over && Input.GetMouseButtonDown(0);
+            bool click = over && Input.GetMouseButtonDown(0) && !clickTaken;
+            clickTaken |= click && kind == "Button";
+            return click;
         }
 
         public static bool Button(Rect position, string text) => Draw("Button", position, text);

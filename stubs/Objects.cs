@@ -290,6 +290,10 @@ namespace UnityEngine
     {
         public float drag;
         public Vector3 velocity;
+        /// <summary>
+        /// A kinematic body is not moved by the physics step.
+        /// </summary>
+        public bool isKinematic;
         internal Vector3 force;
 
         public void AddRelativeForce(Vector3 relativeForce)
@@ -360,13 +364,5 @@ namespace UnityEngine
             var c = transform.position;
             return new Vector3(point.x - c.x + Screen.width / 2f, point.z - c.z + Screen.height / 2f, c.y - point.y);
         }
-    }
-
-    public static class CameraExtensions
-    {
-        /// <summary>
-        /// An extension, so it answers through a missing camera too.
-        /// </summary>
-        public static float GetScreenHeight(this Camera camera) => Screen.height;
     }
 }

@@ -1,4 +1,5 @@
 using System.IO;
+using UnityEngine;
 using Xunit;
 
 public class LogTests : Play
@@ -9,6 +10,8 @@ public class LogTests : Play
         StartGame("NORMAL");
         var logger = Manager.GetComponent<Logger>();
         logger.LogNewLevel(7);
+        Assert.Equal(Application.persistentDataPath, Path.GetDirectoryName(LogPath));
+        Assert.Matches(@"/LogTD 1\.0 \d{8} - \d{6}\.txt$", LogPath);
         var lines = File.ReadAllLines(LogPath);
         Assert.Equal("TOWER_DEFENSE V1.0", lines[0]);
         Assert.Contains("DIFFICULTY: NORMAL", lines);

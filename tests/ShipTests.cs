@@ -42,6 +42,7 @@ public class ShipTests : Play
     [Fact]
     public void ARightClickSendsTheSelectedShipToThePoint()
     {
+        Assert.Equal(10000, Ship.GetComponent<Spaceship>().speed);
         Click(Ship.transform.position);
         var target = Ship.transform.position + new Vector3(100, 0, 0);
         Run(MouseAt(target), "press 1", "release 1");
