@@ -61,7 +61,7 @@ public class BoxManager : MonoBehaviour
     public virtual void UpdateBox()
     {
         // Skips resizing while no box exists, such as after a press that missed every collider.
-        if ((bool)currentBox)
+        if (currentBox)
         {
             Ray mousePos = Camera.main.ScreenPointToRay(Input.mousePosition);
             RaycastHit hit = default(RaycastHit);

@@ -86,7 +86,7 @@ public class Fighter : MonoBehaviour
     {
         Factions fc = spaceship.faction;
         Collider[] entities = Physics.OverlapSphere(transform.position, aquireTarget_range);
-        object nextTarget = null;
+        GameObject nextTarget = null;
         float dist = aquireTarget_range;
         // Scanning does nothing while a target is locked, so the lock stays put even if a closer
         // enemy shows up.
@@ -98,17 +98,17 @@ public class Fighter : MonoBehaviour
             for (int count = temp.Length; i < count; i++)
             {
                 // dist shrinks to each qualifying collider's distance, so the nearest one wins.
-                if ((bool)temp[i].gameObject.GetComponent(typeof(Spaceship)) && ((Spaceship)temp[i].gameObject.GetComponent(typeof(Spaceship))).faction != fc && !(Distance(temp[i].gameObject) > dist))
+                if (temp[i].gameObject.GetComponent(typeof(Spaceship)) && ((Spaceship)temp[i].gameObject.GetComponent(typeof(Spaceship))).faction != fc && !(Distance(temp[i].gameObject) > dist))
                 {
                     nextTarget = temp[i].gameObject;
                     dist = Distance(temp[i].gameObject);
                     hasDetectedEnimies = true;
-                    Debug.Log(RuntimeServices.op_Addition(((UnityEngine.Object)temp[i]).name, Distance(temp[i].gameObject)));
+                    Debug.Log(RuntimeServices.op_Addition(temp[i].name, Distance(temp[i].gameObject)));
                 }
             }
             if (hasDetectedEnimies)
             {
-                LockTarget((GameObject)nextTarget);
+                LockTarget(nextTarget);
             }
         }
     }
@@ -126,7 +126,7 @@ public class Fighter : MonoBehaviour
     public virtual void LockTarget(GameObject newTarget)
     {
         target = newTarget;
-        Debug.Log(RuntimeServices.op_Addition("Target Locked : ", ((UnityEngine.Object)target).name));
+        Debug.Log(RuntimeServices.op_Addition("Target Locked : ", target.name));
     }
 
     /// <summary>
@@ -134,7 +134,7 @@ public class Fighter : MonoBehaviour
     /// </summary>
     public virtual bool TargetIsLocked()
     {
-        return (target != null ? true : false);
+        return target != null;
     }
 
     public virtual void ShootTarget()
@@ -149,7 +149,7 @@ public class Fighter : MonoBehaviour
             while (weaponEnumerator.MoveNext())
             {
                 object weapon = weaponEnumerator.Current;
-                GameObject shot = (GameObject)Instantiate((UnityEngine.Object)projectile, (Vector3)UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(weapon, "transform"), "position"), (Quaternion)UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(weapon, "transform"), "rotation"));
+                GameObject shot = (GameObject)Instantiate(projectile, (Vector3)UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(weapon, "transform"), "position"), (Quaternion)UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(weapon, "transform"), "rotation"));
                 ((Projectile)shot.GetComponent(typeof(Projectile))).SetProjectile(target, spaceship.faction, (int)damage, seekerShots, false);
             }
             // The cooldown restarts only after every weapon has fired.

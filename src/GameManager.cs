@@ -567,7 +567,7 @@ public class GameManager : MonoBehaviour
             // This only checks affordability; the money is taken when the tower is placed.
             if (money >= ((Tower)tower_list[number].GetComponent("Tower")).cost)
             {
-                tower_selected = ((GameObject)((UnityEngine.Object)UnityEngine.Object.Instantiate(tower_list[number], new Vector3(0, 0, 0), Quaternion.identity)));
+                tower_selected = (GameObject)UnityEngine.Object.Instantiate(tower_list[number], new Vector3(0, 0, 0), Quaternion.identity);
                 tower_script = (Tower)tower_selected.GetComponent("Tower");
                 tower_script.SwitchState("enable");
                 tower_buildable = false;
@@ -649,7 +649,7 @@ public class GameManager : MonoBehaviour
 
     public virtual RaycastHit MouseRayPosition()
     {
-        Ray ray = (Camera.main).ScreenPointToRay(Input.mousePosition);
+        Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
         RaycastHit hit = new RaycastHit();
         // Rays are cast up to 1000 units; a miss returns a default hit whose collider is null.
         if (Physics.Raycast(ray, out hit, 1000))

@@ -114,7 +114,7 @@ public class Tower : MonoBehaviour
 		target = null;		
 		ResetTimer();
 		
-		weapon_array = new UnityScript.Lang.Array((System.Collections.IEnumerable)weapons);
+		weapon_array = new UnityScript.Lang.Array(weapons);
 	}
 	
 	void ConfigureMiniMapMarker()
@@ -252,7 +252,7 @@ public class Tower : MonoBehaviour
 	{
 	
 		Collider[] cols = Physics.OverlapSphere(transform.position, aquireTarget_range);
-		Object min_obj = null;
+		GameObject min_obj = null;
 		// Starting at the range means only ships at or within range can be chosen; on a tie in
 		// distance the later collider wins.
 		float min_dist = aquireTarget_range;
@@ -282,7 +282,7 @@ public class Tower : MonoBehaviour
 				}
 			}
 			if(found)
-				LockTarget(min_obj as GameObject);
+				LockTarget(min_obj);
 		}
 	}
 	
