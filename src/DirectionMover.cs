@@ -11,14 +11,13 @@ public class DirectionMover : MonoBehaviour
     public virtual void Start()
     {
         // LEFT maps to +x and RIGHT to -x; any other value leaves vec at zero.
-        Direction dir = direction;
-        if (dir == Direction.LEFT)
+        if (direction == Direction.LEFT)
             vec = new Vector3(1f, 0f, 0f);
-        else if (dir == Direction.RIGHT)
+        else if (direction == Direction.RIGHT)
             vec = new Vector3(-1f, 0f, 0f);
-        else if (dir == Direction.UP)
+        else if (direction == Direction.UP)
             vec = new Vector3(0f, 0f, 1f);
-        else if (dir == Direction.DOWN)
+        else if (direction == Direction.DOWN)
             vec = new Vector3(0f, 0f, -1f);
     }
 

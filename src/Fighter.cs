@@ -93,17 +93,15 @@ public class Fighter : MonoBehaviour
         if (!TargetIsLocked())
         {
             bool hasDetectedEnimies = false;
-            Collider[] temp = entities;
-            int i = 0;
-            for (int count = temp.Length; i < count; i++)
+            for (int i = 0; i < entities.Length; i++)
             {
                 // dist shrinks to each qualifying collider's distance, so the nearest one wins.
-                if (temp[i].gameObject.GetComponent(typeof(Spaceship)) && ((Spaceship)temp[i].gameObject.GetComponent(typeof(Spaceship))).faction != fc && !(Distance(temp[i].gameObject) > dist))
+                if (entities[i].gameObject.GetComponent(typeof(Spaceship)) && ((Spaceship)entities[i].gameObject.GetComponent(typeof(Spaceship))).faction != fc && !(Distance(entities[i].gameObject) > dist))
                 {
-                    nextTarget = temp[i].gameObject;
-                    dist = Distance(temp[i].gameObject);
+                    nextTarget = entities[i].gameObject;
+                    dist = Distance(entities[i].gameObject);
                     hasDetectedEnimies = true;
-                    Debug.Log(RuntimeServices.op_Addition(temp[i].name, Distance(temp[i].gameObject)));
+                    Debug.Log(RuntimeServices.op_Addition(entities[i].name, Distance(entities[i].gameObject)));
                 }
             }
             if (hasDetectedEnimies)

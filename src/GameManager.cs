@@ -583,8 +583,7 @@ public class GameManager : MonoBehaviour
 
     public virtual void Interface_Player_TOWER()
     {
-        RaycastHit hit;
-        hit = MouseRayPosition();
+        RaycastHit hit = MouseRayPosition();
         if (tower_selected != null && hit.collider)
         {
             Building building;

@@ -57,35 +57,25 @@ public class LevelBuilder : MonoBehaviour
                 }
                 else if (positions[p][q] == 2)
                 {
-                    GameObject arrow_1;
-                    arrow_1 = (GameObject)(Instantiate(right_arrow, new Vector3(q * 50 - j, 25, i - p * 50), Quaternion.identity));
+                    GameObject arrow = (GameObject)Instantiate(right_arrow, new Vector3(q * 50 - j, 25, i - p * 50), Quaternion.identity);
                     // Each arrow is tilted 90 degrees to lie flat and then turned about its own
                     // axis by 0, 90, 180 or 270 degrees for its direction.
-                    arrow_1.transform.Rotate(90, 0, 0);
+                    arrow.transform.Rotate(90, 0, 0);
                 }
                 else if (positions[p][q] == 3)
                 {
-                    GameObject arrow_2;
-                    {
-                        arrow_2 = (GameObject)(Instantiate(down_arrow, new Vector3(q * 50 - j, 25, i - p * 50), Quaternion.identity));
-                        arrow_2.transform.Rotate(90, 90, 0);
-                    }
+                    GameObject arrow = (GameObject)Instantiate(down_arrow, new Vector3(q * 50 - j, 25, i - p * 50), Quaternion.identity);
+                    arrow.transform.Rotate(90, 90, 0);
                 }
                 else if (positions[p][q] == 4)
                 {
-                    GameObject arrow_3;
-                    {
-                        arrow_3 = (GameObject)(Instantiate(left_arrow, new Vector3(q * 50 - j, 25, i - p * 50), Quaternion.identity));
-                        arrow_3.transform.Rotate(90, 180, 0);
-                    }
+                    GameObject arrow = (GameObject)Instantiate(left_arrow, new Vector3(q * 50 - j, 25, i - p * 50), Quaternion.identity);
+                    arrow.transform.Rotate(90, 180, 0);
                 }
                 else if (positions[p][q] == 5)
                 {
-                    GameObject arrow_4;
-                    {
-                        arrow_4 = (GameObject)(Instantiate(up_arrow, new Vector3(q * 50 - j, 25, i - p * 50), Quaternion.identity));
-                        arrow_4.transform.Rotate(90, 270, 0);
-                    }
+                    GameObject arrow = (GameObject)Instantiate(up_arrow, new Vector3(q * 50 - j, 25, i - p * 50), Quaternion.identity);
+                    arrow.transform.Rotate(90, 270, 0);
                 }
                 else if (positions[p][q] == 6)
                 {

@@ -156,8 +156,7 @@ public class PlayerControl : MonoBehaviour
  				if (Physics.Raycast (ray, out hit, 1000))
  				{
  					Debug.DrawRay (ray.origin, hit.point - ray.origin, Color.yellow);
- 					Vector3 pos = Vector3.zero;
- 					pos = hit.point;
+ 					Vector3 pos = hit.point;
  					// Flattened to the ground plane so the ship is never ordered up or down.
  					pos.y = 0;
  					spaceship.SendMessage("MoveTo", pos);

@@ -135,8 +135,7 @@ public class Spaceship : MonoBehaviour
 		}
 		renderer.material.color = faction_color;		
 		
-		Renderer[] renderers;
-		renderers = GetComponentsInChildren<Renderer>();
+		Renderer[] renderers = GetComponentsInChildren<Renderer>();
 		
 		foreach (Renderer r in renderers)
 			r.material.color = faction_color;
@@ -326,8 +325,7 @@ public class Spaceship : MonoBehaviour
 			GameObject effect = (GameObject)Instantiate(destroyEffect, transform.position, transform.rotation);
 			Destroy(effect, 5);
 			
-			Renderer[] renderers;
-			renderers = effect.GetComponentsInChildren<Renderer>();
+			Renderer[] renderers = effect.GetComponentsInChildren<Renderer>();
 			
 			foreach (Renderer r in renderers)
 				r.material.color = faction_color;

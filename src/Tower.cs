@@ -128,8 +128,7 @@ public class Tower : MonoBehaviour
 	{
 		renderer.material.color = color;
 		
-		Renderer[] renderers;
-		renderers = GetComponentsInChildren<Renderer>();
+		Renderer[] renderers = GetComponentsInChildren<Renderer>();
 		
 		foreach (Renderer r in renderers)
 			r.material.color = color;
