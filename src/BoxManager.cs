@@ -44,13 +44,13 @@ public class BoxManager : MonoBehaviour
 
     public virtual void MakeBox()
     {
-        Ray mousePos = Camera.main.ScreenPointToRay(Input.mousePosition);
+        Ray mouseRay = Camera.main.ScreenPointToRay(Input.mousePosition);
         RaycastHit hit = default(RaycastHit);
         // If the ray hits nothing within 1000 units no box is made, yet clicked is still cleared,
         // so the press is dropped.
-        if (Physics.Raycast(mousePos, out hit, 1000f))
+        if (Physics.Raycast(mouseRay, out hit, 1000f))
         {
-            Debug.DrawRay(mousePos.origin, hit.point - mousePos.origin, Color.yellow);
+            Debug.DrawRay(mouseRay.origin, hit.point - mouseRay.origin, Color.yellow);
             clickStart = hit.point;
             clickStart.y = 0;
             currentBox = (GameObject)UnityEngine.Object.Instantiate(selection_box, clickStart, Quaternion.identity);
@@ -63,11 +63,11 @@ public class BoxManager : MonoBehaviour
         // Skips resizing while no box exists, such as after a press that missed every collider.
         if (currentBox)
         {
-            Ray mousePos = Camera.main.ScreenPointToRay(Input.mousePosition);
+            Ray mouseRay = Camera.main.ScreenPointToRay(Input.mousePosition);
             RaycastHit hit = default(RaycastHit);
-            if (Physics.Raycast(mousePos, out hit, 1000f))
+            if (Physics.Raycast(mouseRay, out hit, 1000f))
             {
-                Debug.DrawRay(mousePos.origin, hit.point - mousePos.origin, Color.yellow);
+                Debug.DrawRay(mouseRay.origin, hit.point - mouseRay.origin, Color.yellow);
                 clickFinish = hit.point;
                 clickFinish.y = 0;
                 // Scale comes from the start-to-finish difference on the ground plane, so x and z

@@ -12,7 +12,7 @@ public class Gatherer : MonoBehaviour
 {
     public int quantity;
 
-    private string @string;
+    private string str;
 
     private bool str_bool;
 
@@ -43,7 +43,7 @@ public class Gatherer : MonoBehaviour
     public virtual void ConfigString()
     {
         str_bool = false;
-        @string = quantity.ToString();
+        str = quantity.ToString();
         strY = 0;
     }
 
@@ -78,14 +78,14 @@ public class Gatherer : MonoBehaviour
     {
         if (str_bool)
         {
-            @string = quantity.ToString();
+            str = quantity.ToString();
             float bottom = Screen.height;
             Camera cam = GameObject.Find("_cam_Main Camera").camera;
             Vector3 posi = cam.WorldToScreenPoint(transform.position);
             // GUI space has y growing downward while screen points grow upward, hence bottom minus
             // posi.y, lifted further by strY.
             Rect rect = new Rect(posi.x, bottom - posi.y - strY, 5, 2);
-            GUI.Label(rect, @string);
+            GUI.Label(rect, str);
             // The label rises one pixel per OnGUI call until strY exceeds max_strY, so its
             // lifetime depends on how often OnGUI runs, not on elapsed seconds.
             if (!(strY > max_strY))

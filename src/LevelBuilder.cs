@@ -41,8 +41,8 @@ public class LevelBuilder : MonoBehaviour
     {
         // Origin offsets for the grid: column q goes to x = q*50 - 225, row p to z = 275 - p*50,
         // so tile (0,0) sits at (-225, 275) and each cell is 50 units.
-        int i = 275;
-        int j = 225;
+        int z_offset = 275;
+        int x_offset = 225;
 
         // Loop bounds are fixed at 12 and 10, so positions must keep at least that many rows and
         // columns.
@@ -53,39 +53,39 @@ public class LevelBuilder : MonoBehaviour
                 if (positions[p][q] == 1)
                 {
                     // Buildings sit at y 35 and markers at y 25.
-                    Instantiate(building, new Vector3(q * 50 - j, 35, i - p * 50), Quaternion.identity);
+                    Instantiate(building, new Vector3(q * 50 - x_offset, 35, z_offset - p * 50), Quaternion.identity);
                 }
                 else if (positions[p][q] == 2)
                 {
-                    GameObject arrow = (GameObject)Instantiate(right_arrow, new Vector3(q * 50 - j, 25, i - p * 50), Quaternion.identity);
+                    GameObject arrow = (GameObject)Instantiate(right_arrow, new Vector3(q * 50 - x_offset, 25, z_offset - p * 50), Quaternion.identity);
                     // Each arrow is tilted 90 degrees to lie flat and then turned about its own
                     // axis by 0, 90, 180 or 270 degrees for its direction.
                     arrow.transform.Rotate(90, 0, 0);
                 }
                 else if (positions[p][q] == 3)
                 {
-                    GameObject arrow = (GameObject)Instantiate(down_arrow, new Vector3(q * 50 - j, 25, i - p * 50), Quaternion.identity);
+                    GameObject arrow = (GameObject)Instantiate(down_arrow, new Vector3(q * 50 - x_offset, 25, z_offset - p * 50), Quaternion.identity);
                     arrow.transform.Rotate(90, 90, 0);
                 }
                 else if (positions[p][q] == 4)
                 {
-                    GameObject arrow = (GameObject)Instantiate(left_arrow, new Vector3(q * 50 - j, 25, i - p * 50), Quaternion.identity);
+                    GameObject arrow = (GameObject)Instantiate(left_arrow, new Vector3(q * 50 - x_offset, 25, z_offset - p * 50), Quaternion.identity);
                     arrow.transform.Rotate(90, 180, 0);
                 }
                 else if (positions[p][q] == 5)
                 {
-                    GameObject arrow = (GameObject)Instantiate(up_arrow, new Vector3(q * 50 - j, 25, i - p * 50), Quaternion.identity);
+                    GameObject arrow = (GameObject)Instantiate(up_arrow, new Vector3(q * 50 - x_offset, 25, z_offset - p * 50), Quaternion.identity);
                     arrow.transform.Rotate(90, 270, 0);
                 }
                 else if (positions[p][q] == 6)
                 {
                     // GameManager finds the start and end by tag, so these prefabs must carry the
                     // "Start" and "End" tags.
-                    Instantiate(start, new Vector3(q * 50 - j, 25, i - p * 50), Quaternion.identity);
+                    Instantiate(start, new Vector3(q * 50 - x_offset, 25, z_offset - p * 50), Quaternion.identity);
                 }
                 else if (positions[p][q] == 7)
                 {
-                    Instantiate(end, new Vector3(q * 50 - j, 25, i - p * 50), Quaternion.identity);
+                    Instantiate(end, new Vector3(q * 50 - x_offset, 25, z_offset - p * 50), Quaternion.identity);
                 }
             }
         }
