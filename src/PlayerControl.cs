@@ -193,12 +193,7 @@ public class PlayerControl : MonoBehaviour
 			switch(interfaceState)
 			{
 				case 1:				
-				// The first of the two buttons at the same place takes the click, so either one
-				// switches the menu; the tooltip label is drawn every frame in this state.
-				if(GUI.Button(new Rect(p.x - button_size/2,  height - p.y - button_size/2,
-								button_size, button_size),new GUIContent(GUIbuttons[0], "Open build options")))
-						interfaceState = 2;
-					
+					// The tooltip label is drawn every frame in this state.
 					if(GUI.Button(new Rect(p.x - button_size/2,  height - p.y - button_size/2,
 								button_size, button_size), new GUIContent(GUIbuttons[0], "Open build options")))
 						interfaceState = 2;
